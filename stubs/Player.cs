@@ -36,9 +36,10 @@ public static class Player
                     Input.keyDown = Enum.Parse<KeyCode>(words[1]);
                     break;
                 case "press":
-                    var target = Find(words[1]).components.FirstOrDefault(c => c.GetType().GetMethod(words[2]) != null)
-                        ?? throw new Exception(words[1] + " has no " + words[2]);
-                    var method = target.GetType().GetMethod(words[2]);
+                    var (target, method) = Find(words[1]).components.Select(c => (c, c.GetType().GetMethod(words[2])))
+                        .FirstOrDefault(found => found.Item2 != null);
+                    if (method == null)
+                        throw new Exception(words[1] + " has no " + words[2]);
                     method.Invoke(target, method.GetParameters().Select((p, i) => words.Length > 3 + i
                         ? Convert.ChangeType(words[3 + i], p.ParameterType, CultureInfo.InvariantCulture) : Type.Missing).ToArray());
                     break;
