@@ -170,6 +170,9 @@ public class GameTests
         Assert.Contains("UI_InGame", Run("press GameManager NextLevel"));
         Assert.Equal(1, gm.CurrentLevel);
         Assert.Equal(gm.Levels[1], Marked(gm).Length);
+        gm.CurrentLevel = gm.Levels.Length - 1;
+        Assert.Contains("UI_InGame", Run("press GameManager NextLevel"));
+        Assert.Equal(gm.Levels.Length - 1, gm.CurrentLevel);
     }
 
     [Fact]

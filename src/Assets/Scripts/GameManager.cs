@@ -326,7 +326,7 @@ public class GameManager : MonoBehaviour {
         ResetGameObjects();
         CloseAllMenus_UI();
         UI_InGame.SetActive(true);
-        if(!EndlessMode)
+        if(!EndlessMode && CurrentLevel < Levels.Length - 1)
         CurrentLevel++;
         ShowLevel();
         if (AdsHandler.Instance != null)
