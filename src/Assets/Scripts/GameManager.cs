@@ -284,8 +284,7 @@ public class GameManager : MonoBehaviour {
             return;
     
         int nLevelItems = Levels[CurrentLevel];
-        List<VendingRow> Torws = new List<VendingRow>();
-        Torws = VendingRows.ToList();
+        List<VendingRow> Torws = VendingRows.ToList();
 
         List<VendingRow> Orws=new List<VendingRow>();
         for(int i=0;i<VendingRows.Length;i++)
@@ -521,7 +520,7 @@ public class GameManager : MonoBehaviour {
         EndlessMode = EndlessModeSelected;
         PauseGame = true;
  
-        ScreenFader Sf = FindObjectOfType<ScreenFader>() as ScreenFader;
+        ScreenFader Sf = FindObjectOfType<ScreenFader>();
         Sf.StartFadeIn();
         while (!Sf.FadingInDone)
         {
@@ -561,7 +560,7 @@ public class GameManager : MonoBehaviour {
     {
         PauseGame = true;
 
-        ScreenFader Sf = FindObjectOfType<ScreenFader>() as ScreenFader;
+        ScreenFader Sf = FindObjectOfType<ScreenFader>();
         Sf.StartFadeIn();
         while (!Sf.FadingInDone)
         {
@@ -593,7 +592,7 @@ public class GameManager : MonoBehaviour {
         SM.GameOverSound();
         PauseGame = true;
 
-        ScreenFader Sf = FindObjectOfType<ScreenFader>() as ScreenFader;
+        ScreenFader Sf = FindObjectOfType<ScreenFader>();
         Sf.StartFadeIn();
         while (!Sf.FadingInDone)
         {
@@ -637,7 +636,7 @@ public class GameManager : MonoBehaviour {
             }
         }
 
-        ScreenFader Sf =FindObjectOfType<ScreenFader>() as ScreenFader;
+        ScreenFader Sf =FindObjectOfType<ScreenFader>();
         Sf.StartFadeIn();
         while (!Sf.FadingInDone)
         {
@@ -770,7 +769,6 @@ public class GameManager : MonoBehaviour {
 
     public string CentsToString(int num)
     {
-        string MTS = string.Empty;
         int cents = num;
         int multi = 0;
         while (cents >= 100)
@@ -793,8 +791,6 @@ public class GameManager : MonoBehaviour {
         if (cents <= 0)
             CentsFinal = "00";
 
-        MTS = "¥:" + FinalForm + "," + CentsFinal;
-
-        return MTS;
+        return "¥:" + FinalForm + "," + CentsFinal;
     }
 }

@@ -13,7 +13,7 @@ public class MoveToGameScene : MonoBehaviour {
     IEnumerator go()
     {
         yield return new WaitForSeconds(3f);
-        ScreenFader Sf = FindObjectOfType<ScreenFader>() as ScreenFader;
+        ScreenFader Sf = FindObjectOfType<ScreenFader>();
         Sf.StartFadeIn();
         while (!Sf.FadingInDone)
         {
