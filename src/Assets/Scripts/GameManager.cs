@@ -101,14 +101,14 @@ public class GameManager : MonoBehaviour {
         // click
         if (Input.GetMouseButtonDown(0))
         {
-            bool b = false;
+            bool clickHandled = false;
             RaycastHit hit;
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             if (Physics.Raycast(ray, out hit, 500,ItemMask))
             {
                 if (hit.transform.CompareTag("Item"))
                 {
-                    b = true;
+                    clickHandled = true;
 
                     if (hit.transform.GetComponent<VendingItem>().GoToItemReview)
                     {
@@ -136,36 +136,36 @@ public class GameManager : MonoBehaviour {
                     SM.ClearCashSound();
                     hit.transform.GetComponent<ClearCash>().Pressed();
                     AddMoney(-MoneyInVendingMachine);
-                    b = true;
+                    clickHandled = true;
                 }
                 if (hit.transform.CompareTag("NumberButton"))
                 {
                     SM.ClickSound();
                     hit.transform.GetComponent<ClearCash>().Pressed();
-                    b = true;
+                    clickHandled = true;
                 }
                 // insert coins
                 if (hit.transform.CompareTag("Coin_1d"))
                 {
                     SM.ClickSound();
                     SpawnCoin(1);
-                    b = true;
+                    clickHandled = true;
                 }
                 if(hit.transform.CompareTag("Coin_50c"))
                 {
                     SM.ClickSound();
                     SpawnCoin(3);
-                    b = true;
+                    clickHandled = true;
                 }
                 if (hit.transform.CompareTag("Coin_10c"))
                 {
                     SM.ClickSound();
                     SpawnCoin(2);
-                    b = true;
+                    clickHandled = true;
                 }
             }
             // no need to click on items
-            if (b)
+            if (clickHandled)
                 return;
 
             // click on row
@@ -284,9 +284,9 @@ public class GameManager : MonoBehaviour {
             return;
     
         int nLevelItems = Levels[CurrentLevel];
-        List<VendingRow> Torws = VendingRows.ToList();
+        List<VendingRow> RemainingRows = VendingRows.ToList();
 
-        List<VendingRow> Orws=new List<VendingRow>();
+        List<VendingRow> LevelRows=new List<VendingRow>();
         for(int i=0;i<VendingRows.Length;i++)
         {
             VendingRows[i].IsLevelItem = false;
@@ -295,17 +295,17 @@ public class GameManager : MonoBehaviour {
 
         for(int i=0;i<nLevelItems;i++)
         {
-            int index = Random.Range(0, Torws.Count);
-            Orws.Add(Torws[index]);
-            Torws.RemoveAt(index);
+            int index = Random.Range(0, RemainingRows.Count);
+            LevelRows.Add(RemainingRows[index]);
+            RemainingRows.RemoveAt(index);
         }
 
-        for(int i=0;i<Orws.Count;i++)
+        for(int i=0;i<LevelRows.Count;i++)
         {
-            Orws[i].Arrow.SetActive(true);
-            Orws[i].IsLevelItem = true;
+            LevelRows[i].Arrow.SetActive(true);
+            LevelRows[i].IsLevelItem = true;
 
-            TutorialObjectprice = Orws[i].Price;
+            TutorialObjectprice = LevelRows[i].Price;
         }
     }
     void ResetGameObjects()
@@ -419,7 +419,7 @@ public class GameManager : MonoBehaviour {
     }
     bool CheckPoolHasInactiveItem(int ID)
     {
-        bool b = false;
+        bool hasInactive = false;
 
         GameObject[] actualList = GetCanPool(ID);
 
@@ -427,14 +427,14 @@ public class GameManager : MonoBehaviour {
         {
             if (!actualList[i].activeSelf)
             {
-                b = true;
+                hasInactive = true;
                
                 break;
             }
         }
 
 
-        return b;
+        return hasInactive;
     }
     #endregion
 

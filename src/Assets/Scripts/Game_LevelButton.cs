@@ -14,8 +14,8 @@ public class Game_LevelButton : MonoBehaviour {
     }
 	// Use this for initialization
 	void OnEnable () {
-        string[] blub = Regex.Split(transform.name, @"\D+");
-        foreach (string value in blub)
+        string[] nameParts = Regex.Split(transform.name, @"\D+");
+        foreach (string value in nameParts)
         {
             int i;
             if (int.TryParse(value, out i))
